@@ -1,0 +1,36 @@
+using UnityEngine;
+
+/// <summary>
+/// Counts a missed ball, keeps the total saved, and plays the miss animation.
+/// </summary>
+public class MissOut : MonoBehaviour {
+
+	public GameObject missObj;
+	public GameObject missObjMesh;
+	public Texture[] mainTex;
+	
+	void OnTriggerEnter(Collider other) {
+		if (other.gameObject.name == "Ball") {
+			int miss = PlayerPrefs.GetInt("Miss");
+			PlayerPrefs.SetInt("Miss",miss+1);
+			// Saved at once so the count survives the app being closed.
+			PlayerPrefs.Save();
+
+			// The float value is truncated to an index 0..11, so mainTex must hold at least 12
+			// textures.
+			float randomRequirement = Random.Range(0, 12);
+			missObjMesh.GetComponent<Renderer>().material.mainTexture = mainTex[(int)randomRequirement];
+
+			// onCompleteTarget sends moveComplete back to this object rather than to missObj.
+			iTween.MoveTo(missObj, iTween.Hash("path",iTweenPath.GetPath("MVPathMiss01"),
+			                                   "time", 1.5f, "easetype", iTween.EaseType.easeOutSine,
+			                                   "oncomplete", "moveComplete", "onCompleteTarget", gameObject));
+			iTween.RotateTo(missObj, iTween.Hash("x",15,"time", 3.0f));
+		}//if
+	}
+
+	private void moveComplete() {
+		ResetMiss script = (ResetMiss)missObj.transform.GetComponent("ResetMiss");
+		script.setPrizeItemFlg();
+	}
+}
