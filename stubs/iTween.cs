@@ -38,17 +38,17 @@ public class iTween : MonoBehaviour {
 	// "islocal" needs nothing here: the stand-in has no parents, so local and world positions agree.
 	public static void MoveTo(GameObject target, Hashtable args) {
 		Vector3 from = target.transform.position;
-		Vector3[] path = args["path"] as Vector3[] ?? new[] { angles(args, from) };
+		Vector3[] path = args["path"] as Vector3[] ?? new[] { axes(args, from) };
 		begin(target, args, true).points = path.Prepend(from).ToArray();
 	}
 
 	public static void RotateTo(GameObject target, Hashtable args) {
 		iTween tween = begin(target, args, false);
 		tween.fromAngles = target.transform.eulerAngles;
-		tween.toAngles = angles(args, tween.fromAngles);
+		tween.toAngles = axes(args, tween.fromAngles);
 	}
 
-	private static Vector3 angles(Hashtable args, Vector3 current) {
+	private static Vector3 axes(Hashtable args, Vector3 current) {
 		return new Vector3(read(args, "x", current.x), read(args, "y", current.y), read(args, "z", current.z));
 	}
 
