@@ -84,11 +84,11 @@ public class GameManager : MonoBehaviour {
 			coins[i].GetComponent<Renderer>().enabled = false;
 		}
 
-		// The timestamp is reset only when at least one coin was granted, so partial time carries
-		// over to the next check.
+		// The timestamp moves on by the whole 10 minutes granted, so partial time carries over to
+		// the next check.
 		if(waitTime > 0){
 			PlayerPrefs.SetInt("CoinStock", coinCnt);
-			PlayerPrefs.SetString("TimeTick",DateTime.Now.Ticks.ToString());
+			PlayerPrefs.SetString("TimeTick",(timeTick + waitTime*10*TimeSpan.TicksPerMinute).ToString());
 			PlayerPrefs.Save();
 		}
 

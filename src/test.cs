@@ -88,8 +88,7 @@ public class test : MonoBehaviour {
     {
         if (isStart) {
             isStart = false;
-            // Only the active state changes here; no translation is applied, unlike updatePopup,
-            // which moves mAtariObject down by 4.
+            // Only the active state changes here, as in updatePopup.
             mAtariObject.SetActive (isStart);
         } else {
             isStart = true;
@@ -106,15 +105,14 @@ public class test : MonoBehaviour {
         if (isHazure) {
             isHazure = false;
             mHazureObject.SetActive (isHazure);
-            // The miss object is lowered 2.5 here, but updateHazure never raises it, so each hide
-            // moves it a further 2.5 down.
+            // Undoes the +2.5 raise from updateHazure, as for the popup.
             mHazureObject.transform.Translate (0, -2.5f, 0);
         }
     }
 
     /// <summary>
-    /// Toggles the miss object; showing only activates it, hiding deactivates it and shifts it down
-    /// 2.5.
+    /// Toggles the miss object; showing activates it and raises it 2.5, hiding deactivates it and
+    /// shifts it back down 2.5.
     /// </summary>
     private void updateHazure()
     {
@@ -125,6 +123,7 @@ public class test : MonoBehaviour {
         } else {
             isHazure = true;
             mHazureObject.SetActive (isHazure);
+            mHazureObject.transform.Translate (0, 2.5f, 0);
         }
     }
 
@@ -144,9 +143,7 @@ public class test : MonoBehaviour {
 
         if (isStart) {
             isStart = false;
-            // isStart is cleared but the start object stays active; only its position drops by 4,
-            // and nothing in this class moves it back up.
-            mAtariObject.transform.Translate(0,-4f,0);
+            mAtariObject.SetActive (isStart);
         }
 
         if (isHazure) {
@@ -157,8 +154,8 @@ public class test : MonoBehaviour {
     }
 
     /// <summary>
-    /// OnGUI can run several times per frame, so Time.deltaTime is added more than once per frame
-    /// and the firework interval runs shorter than 5 seconds of real time.
+    /// OnGUI can run several times per frame, so Time.deltaTime is added only on the repaint event,
+    /// once per frame, and a firework fires every 5 seconds.
     /// </summary>
     public void OnGUI(){
         if (GUI.Button(screenRect(0.2f,0,0.2f,0.1f), "start")) {
@@ -220,7 +217,9 @@ public class test : MonoBehaviour {
 
         // The timer keeps growing while isHanabi is false, so turning the toggle on later fires a
         // firework at once.
-        m_resetTimer += Time.deltaTime;
+        if (Event.current.type == EventType.Repaint) {
+            m_resetTimer += Time.deltaTime;
+        }
         if(isHanabi && m_resetTimer > 5){
             m_resetTimer = 0;
             // Random.Range with int arguments excludes the upper bound, giving 0..9, which matches

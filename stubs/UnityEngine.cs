@@ -95,7 +95,8 @@ namespace UnityEngine {
 		internal bool started;
 	}
 
-	// Plays the scene: each frame Start (once), FixedUpdate, Update and OnGUI on every active behaviour.
+	// Plays the scene: each frame Start (once), FixedUpdate, Update and OnGUI on every active behaviour,
+	// OnGUI once for each GUI event: a layout, the click if there is one, and a repaint.
 	public static class Engine {
 		public static readonly List<GameObject> objects = new List<GameObject>();
 		public static bool quit;
@@ -115,13 +116,20 @@ namespace UnityEngine {
 				behaviour.started = true;
 				behaviour.call("Start");
 			}
-			foreach (string step in new[] { "FixedUpdate", "Update", "OnGUI" }) {
-				foreach (MonoBehaviour behaviour in behaviours.Where(b => !b.destroyed && b.gameObject.activeSelf)) {
-					behaviour.call(step);
-				}
+			play(behaviours, "FixedUpdate");
+			play(behaviours, "Update");
+			foreach (EventType type in GUI.click == null ? new[] { EventType.Layout, EventType.Repaint } : new[] { EventType.Layout, EventType.MouseUp, EventType.Repaint }) {
+				Event.current.type = type;
+				play(behaviours, "OnGUI");
 			}
 			Input.heldKey = null;
 			GUI.click = null;
+		}
+
+		private static void play(MonoBehaviour[] behaviours, string step) {
+			foreach (MonoBehaviour behaviour in behaviours.Where(b => !b.destroyed && b.gameObject.activeSelf)) {
+				behaviour.call(step);
+			}
 		}
 	}
 
@@ -345,12 +353,21 @@ namespace UnityEngine {
 		public static int Range(int min, int max) => random.Next(min, max);
 	}
 
-	// A click at a screen pixel (top-left origin) makes the buttons it falls in true in the next OnGUI.
+	public enum EventType { MouseUp, Repaint, Layout }
+
+	// The GUI event that the current OnGUI call handles.
+	public class Event {
+		public static Event current = new Event();
+		public EventType type;
+	}
+
+	// A click at a screen pixel (top-left origin) makes the buttons it falls in true in the next frame's
+	// mouse-up OnGUI.
 	public static class GUI {
 		public static Vector2? click;
 
 		public static bool Button(Rect position, string text) {
-			return click is Vector2 c && c.x >= position.x && c.x < position.x + position.width && c.y >= position.y && c.y < position.y + position.height;
+			return Event.current.type == EventType.MouseUp && click is Vector2 c && c.x >= position.x && c.x < position.x + position.width && c.y >= position.y && c.y < position.y + position.height;
 		}
 	}
 }

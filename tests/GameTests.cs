@@ -52,7 +52,7 @@ public class GameTests : IDisposable {
 		startWithSave(1, 25);
 		Assert.Equal(3, shownCoins());
 		Assert.Equal("3", saved("CoinStock"));
-		Assert.True(DateTime.Now.Ticks - long.Parse(saved("TimeTick")) < TimeSpan.TicksPerMinute);
+		Assert.InRange(DateTime.Now.Ticks - long.Parse(saved("TimeTick")), 5 * TimeSpan.TicksPerMinute, 6 * TimeSpan.TicksPerMinute);
 
 		startWithSave(4, 60);
 		Assert.Equal(5, shownCoins());
@@ -225,17 +225,21 @@ public class GameTests : IDisposable {
 		Assert.True(find("mAtariObject").activeSelf);
 		run("click 900 50");
 		Assert.Equal(2.5f, find("mPopupObject").transform.position.y);
-		Assert.Equal(-4f, find("mAtariObject").transform.position.y);
+		GameObject atari = Engine.objects.Single(o => o.name == "mAtariObject");
+		Assert.Equal((false, 0f), (atari.activeSelf, atari.transform.position.y));
 		foreach ((string click, string texture) in new[] { ("1300 50", "mNormalAtariTexture"), ("1300 150", "mBiglAtariTexture"), ("1300 250", "mSuperBigAtariTexture") }) {
 			run("click " + click);
 			Assert.Equal(texture, renderer("mAtariDefaultObject").material.mainTexture.name);
 			Assert.Equal(texture, renderer("mPopupAtariDefaultObject").material.mainTexture.name);
 		}
 		run("click 1300 350");
-		Assert.True(find("mHazureObject").activeSelf);
+		Assert.Equal(2.5f, find("mHazureObject").transform.position.y);
+		run("click 900 50");
+		GameObject hazure = Engine.objects.Single(o => o.name == "mHazureObject");
+		Assert.Equal((false, 0f), (hazure.activeSelf, hazure.transform.position.y));
 		run("click 1700 50");
 		Assert.Equal("(0, 0.4, -1.03)", find("mParticle1(Clone)").transform.position.ToString());
-		run("click 1700 450");
+		run("click 1700 450", "wait 4.9");
 		Assert.Equal(4, Engine.objects.Count(o => o.name.StartsWith("mHanabi") && o.name.EndsWith("(Clone)")));
 	}
 }
