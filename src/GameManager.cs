@@ -127,7 +127,7 @@ public class GameManager : MonoBehaviour {
 		// turns the ball yellow, otherwise it stops the obstacles.
 		if(radom < 0.3f){
 			Instantiate(NFCEventsEffect[1], new Vector3(0.0f, 0.44592297f, -11.7437230f),Quaternion.identity);
-			ResetCoin script = (ResetCoin)GameObject.Find("ResetCoinDoubleTap").GetComponent("ResetCoin");
+			ResetCoin script = GameObject.Find("ResetCoinDoubleTap").GetComponent<ResetCoin>();
 			script.setResetCoin();
 		}else if(radom >= 0.3f && radom < 0.6f){
 			Instantiate(NFCEventsEffect[0], new Vector3(0.0f, 0.44592297f, -11.7437230f),Quaternion.identity);
@@ -135,9 +135,9 @@ public class GameManager : MonoBehaviour {
 			GameObject.Find("Ball").GetComponent<Renderer>().material.color = Color.yellow;
 		} else if(radom >= 0.6f){
 			Instantiate(NFCEventsEffect[3], new Vector3(0.0f, 0.44592297f, -11.7437230f),Quaternion.identity);
-			WindMillRotate windMillScript = (WindMillRotate)GameObject.Find("windmill").GetComponent("WindMillRotate");
+			WindMillRotate windMillScript = GameObject.Find("windmill").GetComponent<WindMillRotate>();
 			windMillScript.stopRotate();
-			BarRotate barScript = (BarRotate)GameObject.Find("bar").GetComponent("BarRotate");
+			BarRotate barScript = GameObject.Find("bar").GetComponent<BarRotate>();
 			barScript.stopRotate();
 		}
 	}

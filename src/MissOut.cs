@@ -30,7 +30,7 @@ public class MissOut : MonoBehaviour {
 	}
 
 	private void moveComplete() {
-		ResetMiss script = (ResetMiss)missObj.transform.GetComponent("ResetMiss");
+		ResetMiss script = missObj.transform.GetComponent<ResetMiss>();
 		script.setPrizeItemFlg();
 	}
 }

@@ -56,10 +56,6 @@ namespace UnityEngine {
 			return components.OfType<T>().FirstOrDefault();
 		}
 
-		public Component GetComponent(string type) {
-			return components.FirstOrDefault(c => c.GetType().Name == type);
-		}
-
 		public void SetActive(bool value) {
 			if (activeSelf != value) {
 				activeSelf = value;
@@ -82,8 +78,6 @@ namespace UnityEngine {
 		public Transform transform => gameObject.transform;
 
 		public T GetComponent<T>() where T : Component => gameObject.GetComponent<T>();
-
-		public Component GetComponent(string type) => gameObject.GetComponent(type);
 
 		internal void call(string methodName, object value = null) {
 			MethodInfo method = GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
