@@ -69,11 +69,10 @@ public class GameManager : MonoBehaviour {
 		coinStock = PlayerPrefs.GetInt("CoinStock");
 		string saveTimeTick = PlayerPrefs.GetString("TimeTick");
 		timeTick = Convert.ToInt64(saveTimeTick);
-		// Ticks are 100 ns, so dividing by 10,000,000 gives seconds; for example 1,500 s gives
-		// 1,500/60/10 = 2 coins.
-		long sub = (DateTime.Now.Ticks - timeTick)/10000000;
+		// For example 1,500 s gives 1,500/60/10 = 2 coins.
+		long elapsedSeconds = (DateTime.Now.Ticks - timeTick)/TimeSpan.TicksPerSecond;
 
-		int waitTime = (int)sub/60/10;
+		int waitTime = (int)elapsedSeconds/60/10;
 
 		int coinCnt = coinStock+waitTime;
 		if(coinCnt >  5){
@@ -121,19 +120,19 @@ public class GameManager : MonoBehaviour {
 	}
 
 	private void startNFC(){
-		float radom = UnityEngine.Random.value;
+		float random = UnityEngine.Random.value;
 
 		// Each branch covers about 30% or 40% of the range: under 0.3 resets coins, under 0.6
 		// turns the ball yellow, otherwise it stops the obstacles.
-		if(radom < 0.3f){
+		if(random < 0.3f){
 			Instantiate(NFCEventsEffect[1], new Vector3(0.0f, 0.44592297f, -11.7437230f),Quaternion.identity);
 			ResetCoin script = GameObject.Find("ResetCoinDoubleTap").GetComponent<ResetCoin>();
 			script.setResetCoin();
-		}else if(radom >= 0.3f && radom < 0.6f){
+		}else if(random >= 0.3f && random < 0.6f){
 			Instantiate(NFCEventsEffect[0], new Vector3(0.0f, 0.44592297f, -11.7437230f),Quaternion.identity);
 			// The yellow color stays until BallOver turns the ball white again.
 			GameObject.Find("Ball").GetComponent<Renderer>().material.color = Color.yellow;
-		} else if(radom >= 0.6f){
+		} else if(random >= 0.6f){
 			Instantiate(NFCEventsEffect[3], new Vector3(0.0f, 0.44592297f, -11.7437230f),Quaternion.identity);
 			WindMillRotate windMillScript = GameObject.Find("windmill").GetComponent<WindMillRotate>();
 			windMillScript.stopRotate();
