@@ -16,10 +16,9 @@ public class MissOut : MonoBehaviour {
 			// Saved at once so the count survives the app being closed.
 			PlayerPrefs.Save();
 
-			// The float value is truncated to an index 0..11, so mainTex must hold at least 12
-			// textures.
-			float randomRequirement = Random.Range(0, 12);
-			missObjMesh.GetComponent<Renderer>().material.mainTexture = mainTex[(int)randomRequirement];
+			// The index is 0..11, so mainTex must hold at least 12 textures.
+			int textureIndex = Random.Range(0, 12);
+			missObjMesh.GetComponent<Renderer>().material.mainTexture = mainTex[textureIndex];
 
 			// onCompleteTarget sends moveComplete back to this object rather than to missObj.
 			iTween.MoveTo(missObj, iTween.Hash("path",iTweenPath.GetPath("MVPathMiss01"),
